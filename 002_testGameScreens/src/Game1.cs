@@ -33,7 +33,6 @@ namespace test
             graphics.PreferredBackBufferWidth = Width;
             graphics.PreferredBackBufferHeight = Height;
             Content.RootDirectory = "Content";
-            Window.Title = "testGameScreens";
 
             bgDict = new Dictionary<string, Background>();
             gameInfo = new GameInfo();

@@ -78,15 +78,14 @@ namespace test.GameComponents
         /// </summary>
         public bool ShowTextDialogue(string line, bool autoAdvance)
         {
+            text = line;
             if (!DrawDialogue || isChoice)
             {
-                text = line;
                 isChoice = false;
                 dismissed = false;
                 DrawDialogue = true;
                 return false;
             }
-            text = line;
             if (!dismissed)
                 return false;
             dismissed = false;
