@@ -1,6 +1,7 @@
 // Small working replacement for the EasyStorage save library: a save device that writes and reads
 // files in a folder per container, under the user's data folder unless another folder is given.
-// It does its work at once, so SaveAsync returns when the file is written.
+// It does its work at once, so SaveAsync returns when the file is written. A folder or file that
+// can't be reached is reported as InvalidOperationException, the failure its callers catch.
 using System;
 using System.IO;
 
@@ -28,9 +29,16 @@ namespace EasyStorage
 
         public void SaveAsync(string containerName, string fileName, FileAction saveAction)
         {
-            Directory.CreateDirectory(Path.Combine(rootFolder, containerName));
-            using (Stream stream = File.Create(Path.Combine(rootFolder, containerName, fileName)))
-                saveAction(stream);
+            try
+            {
+                Directory.CreateDirectory(Path.Combine(rootFolder, containerName));
+                using (Stream stream = File.Create(Path.Combine(rootFolder, containerName, fileName)))
+                    saveAction(stream);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                throw new InvalidOperationException(e.Message, e);
+            }
         }
 
         public bool FileExists(string containerName, string fileName)
@@ -40,8 +48,15 @@ namespace EasyStorage
 
         public void Load(string containerName, string fileName, FileAction loadAction)
         {
-            using (Stream stream = File.OpenRead(Path.Combine(rootFolder, containerName, fileName)))
-                loadAction(stream);
+            try
+            {
+                using (Stream stream = File.OpenRead(Path.Combine(rootFolder, containerName, fileName)))
+                    loadAction(stream);
+            }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
+            {
+                throw new InvalidOperationException(e.Message, e);
+            }
         }
     }
 }

@@ -666,7 +666,7 @@ namespace test.GameScreens
 
         #region Saving/Loading
 
-        public void TriggerSave(int index)
+        public bool TriggerSave(int index)
         {
             FileAction SaveGame = null;
 
@@ -703,16 +703,17 @@ namespace test.GameScreens
                                 sw.WriteLine(sceneDict[sceneIndex].BG);
                             }
                         })));
+                    return true;
                 }
             }
             catch (InvalidOperationException)
             {
 
             }
-
+            return false;
         }
 
-        public void TriggerLoad(int index)
+        public bool TriggerLoad(int index)
         {
             FileAction LoadStats = null;
             try
@@ -757,12 +758,14 @@ namespace test.GameScreens
                             }
                         }
                         ));
+                    return true;
                 }
             }
             catch (InvalidOperationException)
             {
 
             }
+            return false;
         }
 
 

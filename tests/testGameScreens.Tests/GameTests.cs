@@ -137,12 +137,15 @@ public class GameTests
     public void SaveThenLoadInTheFullVersionRestoresSceneStatsAndPlayTime()
     {
         string folder = Directory.CreateTempSubdirectory().FullName;
-        Global.SaveDevice = new SaveDevice(folder);
         NewGame();
         Press(Keys.Enter, Keys.Enter, Keys.Enter, Keys.Enter, Keys.Enter);
         Assert.Equal("4", Scene);
         Press(Keys.G, Keys.Enter);
         Assert.Contains(game.saveLoadScreen, game.Components);
+        Global.SaveDevice = new SaveDevice(Path.GetTempFileName()); // storage that can't be written
+        Press(Keys.Enter);
+        Assert.Contains(game.saveLoadScreen, game.Components); // the save failed: buzz, stay
+        Global.SaveDevice = new SaveDevice(folder);
         Press(Keys.Down, Keys.Enter);
         string[] save = File.ReadAllLines(Path.Combine(folder, Global.containerName, Global.slotList[1]));
         Assert.Equal(new[] { "Harry", "Library", "4", "0", "0", "0", "0", "30", "0", "0", "Library" }, save.Skip(1));

@@ -8,7 +8,7 @@ namespace test.GameScreens
 {
     /// <summary>
     /// Lists the save slots. In save context a picked slot is written; in load context a picked
-    /// slot that holds a save is loaded. Either way the game goes back to the play screen.
+    /// slot that holds a save is loaded. When that succeeds the game goes back to the play screen.
     /// </summary>
     public class SaveLoadScreen : GameScreen
     {
@@ -58,15 +58,8 @@ namespace test.GameScreens
             PlayerIndex player = LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One);
             if (InputManager.KeyReleased(Keys.Enter) || InputManager.ButtonReleased(player, Buttons.A))
             {
-                if (SaveContext)
-                {
-                    GameRef.gamePlayScreen.TriggerSave(menu.SelectedIndex);
-                }
-                else if (Global.SaveDevice.FileExists(Global.containerName, Global.slotList[menu.SelectedIndex]))
-                {
-                    GameRef.gamePlayScreen.TriggerLoad(menu.SelectedIndex);
-                }
-                else
+                // A save or load that fails, or a load of an empty slot, buzzes and stays here.
+                if (SaveContext ? !GameRef.gamePlayScreen.TriggerSave(menu.SelectedIndex) : !GameRef.gamePlayScreen.TriggerLoad(menu.SelectedIndex))
                 {
                     Game1.audioManager.PlayBuzzSound();
                     return;
