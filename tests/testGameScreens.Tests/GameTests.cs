@@ -16,7 +16,7 @@ public class GameTests
     static readonly List<Keys> keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)!;
     static GamePlayScreen Play => game.gamePlayScreen;
     static string Scene => (string)Field(Play, "sceneIndex");
-    static string? Track => (string?)Field(Game1.audioManager, "currentTrack");
+    static string Track => (string)Field(Game1.audioManager, "currentTrack");
 
     static object Field(object owner, string name) =>
         owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(owner)!;
