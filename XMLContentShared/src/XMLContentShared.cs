@@ -186,7 +186,7 @@ namespace XMLContentShared
     #endregion
     /////////////////////////////////////////////////////////////////
 
-    #region EvenDataContentReader
+    #region EventDataContentReader
     public class EventDataContentReader : ContentTypeReader<EventData>
     {
         /// <summary>
@@ -197,11 +197,11 @@ namespace XMLContentShared
         {
             // existingInstance is ignored, so every load builds a fresh EventData rather than
             // filling one the content manager passes in.
-            EventData roleInfo = new EventData();
-            roleInfo.EventIndex = input.ReadDouble();
-            roleInfo.CommandList = input.ReadString();
-            roleInfo.Repeatable = input.ReadDouble();
-            return roleInfo;
+            EventData eventData = new EventData();
+            eventData.EventIndex = input.ReadDouble();
+            eventData.CommandList = input.ReadString();
+            eventData.Repeatable = input.ReadDouble();
+            return eventData;
         }
     }
     #endregion
@@ -314,21 +314,21 @@ namespace XMLContentShared
           MonsterData existingInstance)
         {
             // A new MonsterData is always returned, and existingInstance is never reused.
-            MonsterData roleInfo = new MonsterData();
-            roleInfo.MonsterName = input.ReadString();
-            roleInfo.Animated = input.ReadDouble();
-            roleInfo.BattleMap = input.ReadString();
-            roleInfo.DropData = input.ReadString();
-            roleInfo.AttackData = input.ReadString();
-            roleInfo.Level = input.ReadDouble();
-            roleInfo.MaxHP = input.ReadDouble();
-            roleInfo.MaxMP = input.ReadDouble();
-            roleInfo.Str = input.ReadDouble();
-            roleInfo.Def = input.ReadDouble();
-            roleInfo.MATK = input.ReadDouble();
-            roleInfo.Speed = input.ReadDouble();
-            roleInfo.Stam = input.ReadDouble();
-            return roleInfo;
+            MonsterData monsterData = new MonsterData();
+            monsterData.MonsterName = input.ReadString();
+            monsterData.Animated = input.ReadDouble();
+            monsterData.BattleMap = input.ReadString();
+            monsterData.DropData = input.ReadString();
+            monsterData.AttackData = input.ReadString();
+            monsterData.Level = input.ReadDouble();
+            monsterData.MaxHP = input.ReadDouble();
+            monsterData.MaxMP = input.ReadDouble();
+            monsterData.Str = input.ReadDouble();
+            monsterData.Def = input.ReadDouble();
+            monsterData.MATK = input.ReadDouble();
+            monsterData.Speed = input.ReadDouble();
+            monsterData.Stam = input.ReadDouble();
+            return monsterData;
             }
     }
     #endregion
@@ -343,18 +343,18 @@ namespace XMLContentShared
         protected override SkillData Read(ContentReader input,
           SkillData existingInstance)
         {
-            SkillData roleInfo = new SkillData();
-            roleInfo.Name = input.ReadString();
-            roleInfo.Type = input.ReadString();
-            roleInfo.Desc = input.ReadString();
-            roleInfo.BattleOnly = input.ReadString();
-            roleInfo.Offensive = input.ReadString();
-            roleInfo.Cost = input.ReadDouble();
-            roleInfo.LevelReq = input.ReadDouble();
+            SkillData skillData = new SkillData();
+            skillData.Name = input.ReadString();
+            skillData.Type = input.ReadString();
+            skillData.Desc = input.ReadString();
+            skillData.BattleOnly = input.ReadString();
+            skillData.Offensive = input.ReadString();
+            skillData.Cost = input.ReadDouble();
+            skillData.LevelReq = input.ReadDouble();
             // ReadObject goes through the registered reader for Int32[], so the array may come
             // back null if null was written.
-            roleInfo.AffectedStats = input.ReadObject<Int32[]>();
-            return roleInfo;
+            skillData.AffectedStats = input.ReadObject<Int32[]>();
+            return skillData;
         }
     }
     #endregion
@@ -372,32 +372,32 @@ namespace XMLContentShared
         protected override MapData Read(ContentReader input,
           MapData existingInstance)
         {
-            MapData roleInfo = new MapData();
-            roleInfo.MapName = input.ReadString();
-            roleInfo.BaseLayer = input.ReadObject<Int32[]>();
-            roleInfo.LayerArray = input.ReadObject<Int32[]>();
-            roleInfo.PortalLayer = input.ReadObject<Int32[]>();
-            roleInfo.AllowScrolling = input.ReadDouble();
+            MapData mapData = new MapData();
+            mapData.MapName = input.ReadString();
+            mapData.BaseLayer = input.ReadObject<Int32[]>();
+            mapData.LayerArray = input.ReadObject<Int32[]>();
+            mapData.PortalLayer = input.ReadObject<Int32[]>();
+            mapData.AllowScrolling = input.ReadDouble();
             // NextMap is one Vector4, so it takes four floats from the stream and not four
             // separate values.
-            roleInfo.NextMap = input.ReadVector4();
+            mapData.NextMap = input.ReadVector4();
             // The start points are read left, right, top, bottom, which differs from the order
             // Clone copies them in. Only the read order has to match the writer.
-            roleInfo.StartLeft = input.ReadVector2();
-            roleInfo.StartRight = input.ReadVector2();
-            roleInfo.StartTop = input.ReadVector2();
-            roleInfo.StartBottom = input.ReadVector2();
-            roleInfo.StartPortal = input.ReadVector2();
-            roleInfo.TileSet = input.ReadString();
-            roleInfo.MapMusic = input.ReadString();
-            roleInfo.BattleMap = input.ReadString();
-            roleInfo.SpriteName = input.ReadString();
-            roleInfo.SpriteDirection = input.ReadString();
-            roleInfo.SpritePosition = input.ReadObject<Int32[]>();
-            roleInfo.SpriteRandWalk = input.ReadObject<Int32[]>();
-            roleInfo.SpriteDialogue = input.ReadString();
-            roleInfo.SpriteEvent = input.ReadObject<Int32[]>();
-            return roleInfo;
+            mapData.StartLeft = input.ReadVector2();
+            mapData.StartRight = input.ReadVector2();
+            mapData.StartTop = input.ReadVector2();
+            mapData.StartBottom = input.ReadVector2();
+            mapData.StartPortal = input.ReadVector2();
+            mapData.TileSet = input.ReadString();
+            mapData.MapMusic = input.ReadString();
+            mapData.BattleMap = input.ReadString();
+            mapData.SpriteName = input.ReadString();
+            mapData.SpriteDirection = input.ReadString();
+            mapData.SpritePosition = input.ReadObject<Int32[]>();
+            mapData.SpriteRandWalk = input.ReadObject<Int32[]>();
+            mapData.SpriteDialogue = input.ReadString();
+            mapData.SpriteEvent = input.ReadObject<Int32[]>();
+            return mapData;
         }
     }
     #endregion
@@ -637,12 +637,12 @@ namespace XMLContentShared
         protected override AnimationData Read(ContentReader input,
                                                 AnimationData existingInstance)
         {
-            AnimationData roleInfo = new AnimationData();
-            roleInfo.Name = input.ReadString();
+            AnimationData animationData = new AnimationData();
+            animationData.Name = input.ReadString();
             // NumFrames is stored as a double, so any caller that uses it as an integer count has
             // to convert it.
-            roleInfo.NumFrames = input.ReadDouble(); 
-            return roleInfo;
+            animationData.NumFrames = input.ReadDouble(); 
+            return animationData;
         }
     }
     #endregion
@@ -657,12 +657,12 @@ namespace XMLContentShared
         protected override MoveData Read(ContentReader input,
         MoveData existingInstance)
         {
-            MoveData roleInfo = new MoveData();
-            roleInfo.MoveName = input.ReadString();
-            roleInfo.MoveAnimation = input.ReadString();
-            roleInfo.MoveEffect = input.ReadString();
-            roleInfo.MoveSound = input.ReadString();
-            return roleInfo;
+            MoveData moveData = new MoveData();
+            moveData.MoveName = input.ReadString();
+            moveData.MoveAnimation = input.ReadString();
+            moveData.MoveEffect = input.ReadString();
+            moveData.MoveSound = input.ReadString();
+            return moveData;
         }
     }
     #endregion
@@ -677,14 +677,14 @@ namespace XMLContentShared
         protected override ItemData Read(ContentReader input,
           ItemData existingInstance)
         {
-            ItemData roleInfo = new ItemData();
-            roleInfo.ItemName = input.ReadString();
-            roleInfo.ItemDesc = input.ReadString();
-            roleInfo.ItemType = input.ReadString();
-            roleInfo.EquipType = input.ReadString();
-            roleInfo.ItemCost = input.ReadDouble();
-            roleInfo.ItemStats = input.ReadObject<Int32[]>();
-            return roleInfo;
+            ItemData itemData = new ItemData();
+            itemData.ItemName = input.ReadString();
+            itemData.ItemDesc = input.ReadString();
+            itemData.ItemType = input.ReadString();
+            itemData.EquipType = input.ReadString();
+            itemData.ItemCost = input.ReadDouble();
+            itemData.ItemStats = input.ReadObject<Int32[]>();
+            return itemData;
         }
     }
     #endregion
