@@ -216,34 +216,30 @@ namespace test.GameScreens
                     List<string> fixListChoice = new List<string>();
                     List<string> fixListFork = new List<string>();
                     List<string> fixListDialogue = new List<string>();
-                    string dialogueContents;
 
                     foreach (string ditem in dialogueList)
                     {
-                        dialogueContents = ditem;
-                        if (dialogueContents.Trim().Equals("") || dialogueContents.Equals("\n"))
+                        if (ditem.Trim().Equals("") || ditem.Equals("\n"))
                             continue;
                         else
-                            fixListDialogue.Add(dialogueContents);
+                            fixListDialogue.Add(ditem);
                         
                     }
                     
                     foreach (string fitem in forkList)
                     {
-                        dialogueContents = fitem;
-                        if (dialogueContents.Trim().Equals("") || dialogueContents.Equals("\n"))
+                        if (fitem.Trim().Equals("") || fitem.Equals("\n"))
                             continue;
                         else
-                            fixListFork.Add(dialogueContents);
+                            fixListFork.Add(fitem);
                     }
 
                     foreach (string citem in choiceList)
                     {
-                        dialogueContents = citem;
-                        if (dialogueContents.Trim().Equals("") || dialogueContents.Equals("\n"))
+                        if (citem.Trim().Equals("") || citem.Equals("\n"))
                             continue;
                         else
-                            fixListChoice.Add(dialogueContents);
+                            fixListChoice.Add(citem);
                     }
 
                     Scene scene = new Scene(sceneProp, sceneBGFile, picFile, fixListDialogue, fixListChoice, sceneAttribute, fixListFork, sceneNext);
@@ -276,23 +272,19 @@ namespace test.GameScreens
             currentDialogue.Clear();
             choiceDialogue.Clear();
             forkDialogue.Clear();
-            string line;
             foreach (string dialogueLine in sceneDict[sceneIndex].Dialogue)
             {
-                line = dialogueLine;
-                currentDialogue.Add(line);
+                currentDialogue.Add(dialogueLine);
             }
 
             foreach(string dialogueLine in sceneDict[sceneIndex].Choice)
             {
-                line = dialogueLine;
-                choiceDialogue.Add(line);
+                choiceDialogue.Add(dialogueLine);
             }
 
             foreach (string dialogueLine in sceneDict[sceneIndex].Fork)
             {
-                line = dialogueLine;
-                forkDialogue.Add(line);
+                forkDialogue.Add(dialogueLine);
             }
         }
         #endregion
@@ -668,16 +660,13 @@ namespace test.GameScreens
 
         public bool TriggerSave(int index)
         {
-            FileAction SaveGame = null;
-
             try
             {
 
                 if (Global.SaveDevice.IsReady)
                 {
                     Global.SaveDevice.SaveAsync(Global.containerName,
-                        Global.slotList[index], SaveGame ??
-                        (SaveGame = new FileAction(stream =>
+                        Global.slotList[index], stream =>
                         {
                             // The save format is positional: game time, hero name, background,
                             // scene key, then the seven stats in a fixed order, then the
@@ -702,7 +691,7 @@ namespace test.GameScreens
                                 sw.WriteLine(GameRef.gameInfo.AffectionJinie);
                                 sw.WriteLine(sceneDict[sceneIndex].BG);
                             }
-                        })));
+                        });
                     return true;
                 }
             }
@@ -715,15 +704,13 @@ namespace test.GameScreens
 
         public bool TriggerLoad(int index)
         {
-            FileAction LoadStats = null;
             try
             {
                 if (Global.SaveDevice.FileExists(Global.containerName,
                         Global.slotList[index]))
                 {
                     Global.SaveDevice.Load(Global.containerName,
-                        Global.slotList[index], LoadStats ??
-                        (LoadStats = delegate(Stream stream)
+                        Global.slotList[index], delegate(Stream stream)
                         {
                             using (StreamReader sr = new StreamReader(stream))
                             {
@@ -757,7 +744,7 @@ namespace test.GameScreens
                                 DetermineMusic();
                             }
                         }
-                        ));
+                        );
                     return true;
                 }
             }
